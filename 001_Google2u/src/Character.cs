@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// This empty base adds nothing beyond MonoBehaviour.
+/// </summary>
+public abstract class Character : MonoBehaviour {
+}

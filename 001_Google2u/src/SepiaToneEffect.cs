@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu ("Image Effects/Color Adjustments/Sepia Tone")]
+public class SepiaToneEffect : ImageEffectBase {
+	// Called by the camera to apply the image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination)
+	{
+		Graphics.Blit (source, destination, material);
+	}
+}
