@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Google2u;
 using UnityEngine.UI;
+using UnityEngine.Advertisements;
 
 public class DebugCtr : MonoBehaviour {
 	public Text stats;
@@ -104,7 +105,11 @@ public class DebugCtr : MonoBehaviour {
 		GameMgr.instance.player.stats.Point += point;
 	}
 	public void ShowInterstitial() {
+		GameMgr.instance.ShowInterstitial ();
 	}
 	public void ShowCM() {
+		if (Advertisement.IsReady ()) {
+			Advertisement.Show ();
+		}
 	}
 }

@@ -14,7 +14,7 @@ public class SettingCtr : MonoBehaviour
         seSlider.value = SoundMgr.instance.SEVolume();
 
         // Only one toggle is switched on; any language other than JP shows as English.
-        if (GameMgr.instance.localize.langType == LocalizedLangType.JP)
+        if (GameMgr.instance.localize.langType == LocalizeMgr.LangType.JAPANESE)
         {
             langJPTgl.isOn = true;
         }
