@@ -108,7 +108,7 @@ public class PlayerMgr : MonoBehaviour {
 	[HideInInspector]
 	public int CurrentPlaceId{
 		get;set;
-	}
+	} = 1;
 	
 	public PlayerStats stats;
 	public Unlocks unlocks;
