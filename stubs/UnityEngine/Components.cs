@@ -1,10 +1,8 @@
 // Stand-in for Unity's device and renderer components, state only: Camera, Skybox, CanvasGroup, Animator, Collider, AudioSource.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 		public Vector3 WorldToScreenPoint(Vector3 v) => new Vector3(v.x * 100, v.z * 100, 0);
 	}
 	public class Skybox : Behaviour { public Material material; }
@@ -15,7 +13,6 @@ namespace UnityEngine {
 		public void SetBool(string name, bool value) => values[name] = value;
 		public bool GetBool(string name) => values.TryGetValue(name, out var v) && v;
 		public void SetTrigger(string name) => values[name] = true;
-		public void ResetTrigger(string name) => values[name] = false;
 	}
 	public class AudioSource : Behaviour {
 		public AudioClip clip;

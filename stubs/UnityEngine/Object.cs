@@ -19,9 +19,6 @@ namespace UnityEngine {
 		public static implicit operator bool(Object o) => o != null;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static Object Instantiate(Object original) => EngineLoop.Clone(original, null, null);
-		public static Object Instantiate(Object original, Transform parent) => EngineLoop.Clone(original, parent, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineLoop.Clone(original, null, position);
 		public static T Instantiate<T>(T original) where T : Object => (T)EngineLoop.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)EngineLoop.Clone(original, parent, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)EngineLoop.Clone(original, null, position);
@@ -130,7 +127,6 @@ namespace UnityEngine {
 		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string method, object arg = null) => gameObject.SendMessage(method, arg);
 	}
 
