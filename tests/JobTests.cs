@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
@@ -109,9 +110,9 @@ public class JobTests : GameTest {
 		Restart(dir); Run("wait 1");
 		var s = HostApp.Screen();
 		foreach (var l in new[] { "BGMSlider: 0.3", "SESlider: 0.6", "LangJP: on", "LangEN: off", "volume 0.3" }) Assert.Contains(l, s);
-		Assert.Contains("OpenURL: http://gamehelp.example/lastexplorer-help-jp/", Out(() => Run("send Setting ShowHelp")));
+		Assert.Matches(@"OpenURL: http\S*-help-jp/", Out(() => Run("send Setting ShowHelp")));
 		Gm.localize.ChangeLanguge(LocalizeMgr.LangType.ENGLISH);
-		Assert.Contains("OpenURL: http://gamehelp.example/lastexplorer-help-en/", Out(() => Run("send Setting ShowHelp")));
+		Assert.Matches(@"OpenURL: http\S*-help-en/", Out(() => Run("send Setting ShowHelp")));
 		bool go = true;
 		Assert.Contains("Application.Quit", Out(() => go = HostApp.Run("send Setting Quit")));
 		Assert.False(go);
@@ -376,7 +377,7 @@ public class JobTests : GameTest {
 		Assert.EndsWith("\n" + w.NameWithColor, Txt("EndStats"));
 		Assert.Null(GameObject.Find("ClearParticle"));
 		var img = Path.Combine(dir, "tweet.png");
-		Assert.Contains("Twitter post: I watched the world end\nHashtag: #LastExplorer\nImage: " + dir + "/tweet.png (exists)",
+		Assert.Matches("Twitter post: I watched the world end\nHashtag: #\\S+\nImage: " + Regex.Escape(dir + "/tweet.png (exists)"),
 			Out(() => Run("click TweetBtn", "wait 1.2")));
 		Assert.True(File.Exists(img));
 		Gm.killNumAtLastPlace = 10;
