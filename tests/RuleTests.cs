@@ -206,7 +206,7 @@ public class RuleTests : GameTest {
 	static int[] Lv(Level l) { return new[] { l.value, l.currentExp, l.nextLevelExp, l.nextLevelTotalExp }; }
 
 	[Theory]
-	[InlineData(Act.Kind.ATTACK, new[] { 0.79f, 0.8f, 0.99f, 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f, 1.6f, 1.69f, 1.7f, 3f }, "E E+ E+ D D+ C C+ B B+ S S SS SS")]
+	[InlineData(Act.Kind.ATTACK, new[] { 0.79f, 0.8f, 0.99f, 1f, 1.1f, 1.2f, 1.3f, 1.4f, 1.5f, 1.6f, 1.69f, 1.7f, 3f }, "E E+ E+ D D+ C C+ B B+ A A A+ SS")]
 	[InlineData(Act.Kind.BUFF_ATK, new[] { 0f, 29f, 30f, 49f, 50f, 79f, 80f, 99f, 100f, 149f, 150f }, "C C B B A A S S SS SS SSS")]
 	public void ActGradeByValue(Act.Kind kind, float[] values, string grades) {
 		Act act = NewAct(1);
@@ -238,7 +238,7 @@ public class RuleTests : GameTest {
 		Assert.Equal(new[] { 0, 1000, 3000, 10000, 30000, 100000, 0 }, Enumerable.Range(0, 7).Select(i => new Trophy(i, 1).Point));
 
 		var scores = new[] { 0, 11, 32, 33, -1 }.Select(k => { Gm.killNumAtLastPlace = k; return Gm.player.TotalScore(); });
-		Assert.Equal(new[] { 0, 100, 400, 0, 0 }, scores);
+		Assert.Equal(new[] { 0, 100, 400, 400, 0 }, scores);
 		Gm.killNumAtLastPlace = 10;
 		int point = Gm.player.stats.Point;
 		Gm.player.AddPoint();

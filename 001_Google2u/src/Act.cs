@@ -97,9 +97,9 @@ public class Act {
 			if(Value < 1.4f) return "C+";
 			if(Value < 1.5f) return "B";
 			if(Value < 1.6f) return "B+";
-			if(Value < 1.2f) return "A";
-			if(Value < 1.5f) return "A+";
-			if(Value < 1.7f) return "S";
+			if(Value < 1.7f) return "A";
+			if(Value < 1.8f) return "A+";
+			if(Value < 1.9f) return "S";
 			return "SS";
 		}
 		else {

@@ -73,8 +73,8 @@ public class InventoryMgr : MonoBehaviour {
 	}
 
 	public bool IsMaxBackpack(){
-		// Strictly greater than, so this is true only once the backpack holds 100 or more items.
-		if(inventory.Count > BackPackSize){
+		// True once the backpack holds BackPackSize (99) items.
+		if(inventory.Count >= BackPackSize){
 			return true;
 		}
 

@@ -76,7 +76,8 @@ public class Movable : MonoBehaviour
             StopCoroutine(moveEnumerator);
         // Finishes the trip to the current waypoint so the character rests on a grid point, not
         // partway between two.
-        StartCoroutine(MoveNext(currentDest));
+        moveEnumerator = MoveNext(currentDest);
+        StartCoroutine(moveEnumerator);
         anim.SetBool("run", false);
         DungeonMgr.instance.ResetAllOverlay();
 
@@ -126,15 +127,16 @@ public class Movable : MonoBehaviour
     }
     /// <summary>
     /// Moves a touched object PUSHDIST farther along the character's facing, judged from its yaw in
-    /// roughly 90-degree bands; at yaw 90 an object at x=3 ends at x=3.7.
+    /// 90-degree bands centred on the four directions; at yaw 90 an object at x=3 ends at x=3.7.
     /// </summary>
     private Vector3 PushedObjectPlace(Vector3 target)
     {
-        if (transform.eulerAngles.y >= 260)
+        float yaw = (transform.eulerAngles.y + 45) % 360;
+        if (yaw >= 270)
             return new Vector3(target.x - PUSHDIST, target.y, target.z);
-        else if (transform.eulerAngles.y >= 170)
+        else if (yaw >= 180)
             return new Vector3(target.x, target.y, target.z - PUSHDIST);
-        else if (transform.eulerAngles.y >= 80)
+        else if (yaw >= 90)
             return new Vector3(target.x + PUSHDIST, target.y, target.z);
         else
             return new Vector3(target.x, target.y, target.z + PUSHDIST);

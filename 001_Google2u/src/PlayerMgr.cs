@@ -397,8 +397,8 @@ public class PlayerMgr : MonoBehaviour {
 		int score = 0;		
 		
 		try{
-			// An index outside 0-32 kills is caught and logged, and the score stays 0.
-			score = scoreList[level];			
+			// More than 32 kills score as 32.
+			score = scoreList[Mathf.Clamp(level, 0, scoreList.Length - 1)];			
 		}catch{
 			print("error:" +  level);
 		}

@@ -199,7 +199,7 @@ namespace Google2u
                     retval = this._randomCell.ToString();
                     break;
                 case 7:
-                    retval = this._enemyIds.ToString();
+                    retval = string.Join(",", this._enemyIds);
                     break;
                 case 8:
                     retval = this._width.ToString();
@@ -255,7 +255,7 @@ namespace Google2u
                     retval = this._randomCell.ToString();
                     break;
                 case "_enemyIds":
-                    retval = this._enemyIds.ToString();
+                    retval = string.Join(",", this._enemyIds);
                     break;
                 case "_width":
                     retval = this._width.ToString();
@@ -295,7 +295,7 @@ namespace Google2u
             str = (str + ("{_bg : "+(this._bg.ToString()+"} ")));
             str = (str + ("{_cellType : "+(this._cellType.ToString()+"} ")));
             str = (str + ("{_randomCell : "+(this._randomCell.ToString()+"} ")));
-            str = (str + ("{_enemyIds : "+(this._enemyIds.ToString()+"} ")));
+            str = (str + ("{_enemyIds : "+(string.Join(",", this._enemyIds)+"} ")));
             str = (str + ("{_width : "+(this._width.ToString()+"} ")));
             str = (str + ("{_height : "+(this._height.ToString()+"} ")));
             str = (str + ("{_enemyNum : "+(this._enemyNum.ToString()+"} ")));
@@ -468,7 +468,7 @@ namespace Google2u
                 // The enum value is used directly as the list position.
                 ret = this.Rows[((int)(in_RowID))];
             }
-            catch (System.Collections.Generic.KeyNotFoundException ex) {
+            catch (System.ArgumentOutOfRangeException ex) {
                 Debug.LogError((in_RowID+(" not found: "+ex.Message)));
             }
             return ret;
@@ -479,7 +479,7 @@ namespace Google2u
             try {
                 ret = this.Rows[((int)(in_RowID))];
             }
-            catch (System.Collections.Generic.KeyNotFoundException ex) {
+            catch (System.ArgumentOutOfRangeException ex) {
                 Debug.LogError((in_RowID+(" not found: "+ex.Message)));
             }
             return ret;
