@@ -212,10 +212,10 @@ public abstract class Avator : MonoBehaviour{
 	/// The colour follows a fixed precedence: evade over guard, guard over crit, crit over restore.
 	/// </summary>
 	public void PopupDmg(int dmg, bool isCrit, bool isEvade, bool isGuard, bool isRestore = false) {
-		GameObject popupDmgJewel = Instantiate (DungeonMgr.instance.battleMgr.popupDmgPrefab);
-		popupDmgJewel.transform.SetParent (DungeonMgr.instance.battleMgr.battleInfoParent.transform, false);
-		popupDmgJewel.GetComponent<RectTransform> ().position = DungeonMgr.instance.cam.WorldToScreenPoint (transform.position);
-		PopupDmg popupDmg = popupDmgJewel.GetComponent<PopupDmg> ();
+		GameObject popupDmgGo = Instantiate (DungeonMgr.instance.battleMgr.popupDmgPrefab);
+		popupDmgGo.transform.SetParent (DungeonMgr.instance.battleMgr.battleInfoParent.transform, false);
+		popupDmgGo.GetComponent<RectTransform> ().position = DungeonMgr.instance.cam.WorldToScreenPoint (transform.position);
+		PopupDmg popupDmg = popupDmgGo.GetComponent<PopupDmg> ();
 		if (isEvade) {
 			popupDmg.dmg.text = "<color=yellow>" + dmg.ToString () + "</color>";
 			popupDmg.evade.SetActive(true);
@@ -234,11 +234,11 @@ public abstract class Avator : MonoBehaviour{
 		Sequence seq = DOTween.Sequence ();
 		// The number drifts up 100 units and up to 50 sideways over one second, then it is
 		// destroyed.
-		Vector3 target = new Vector3 (popupDmgJewel.transform.position.x + Random.Range(-50, 50), popupDmgJewel.transform.position.y + 100f, 0f);
-		seq.Append (popupDmgJewel.transform.DOMove (target, 1f));
-		seq.Join (popupDmgJewel.transform.DOShakeScale(0.8f, 2f, 10, 90f));
+		Vector3 target = new Vector3 (popupDmgGo.transform.position.x + Random.Range(-50, 50), popupDmgGo.transform.position.y + 100f, 0f);
+		seq.Append (popupDmgGo.transform.DOMove (target, 1f));
+		seq.Join (popupDmgGo.transform.DOShakeScale(0.8f, 2f, 10, 90f));
 		seq.AppendCallback (() => {
-			Destroy(popupDmgJewel);
+			Destroy(popupDmgGo);
 		});
 	}
 

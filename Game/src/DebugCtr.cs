@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 
 public class DebugCtr : MonoBehaviour {
 	public Text stats;
-	int pointer = 0;
+	int frameCount = 0;
 	Avator playerAvator;
 	Avator enemyAvator;
 
@@ -17,8 +17,8 @@ public class DebugCtr : MonoBehaviour {
 
 	void Update() {
 		// The first 30 frames are skipped before the battle manager is read.
-		if (pointer < 30) {
-			pointer++;
+		if (frameCount < 30) {
+			frameCount++;
 			return;
 		}
 		bmgr = DungeonMgr.instance.battleMgr;
@@ -31,7 +31,7 @@ public class DebugCtr : MonoBehaviour {
 				stats.text =  "No battle";
 			}
 		}
-		pointer++;
+		frameCount++;
 	}
 
 	public void ExpZero() {

@@ -23,7 +23,7 @@ public class EnemyAvator : Avator, IPointerClickHandler{
 	/// An id of zero or less means there is no prefix or suffix. Each affix present multiplies the
 	/// stats and money, so values of 1.5 and 2 give 3x.
 	/// </summary>
-	public void Init(EnemyDBRow r, int preSuffixId, int suffixId) {
+	public void Init(EnemyDBRow r, int prefixId, int suffixId) {
 		status = new Status(r);
 		if (GameMgr.instance.localize.IsJapanese) {
 			baseName = r._name;
@@ -37,14 +37,14 @@ public class EnemyAvator : Avator, IPointerClickHandler{
 		}
 
 		float mod = 1.0f;
-		if (preSuffixId > 0) {
-			EnemyNameDBRow preSuffixRow = GameMgr.instance.db.FindEnemySuffix(preSuffixId);
+		if (prefixId > 0) {
+			EnemyNameDBRow prefixRow = GameMgr.instance.db.FindEnemySuffix(prefixId);
 			if (GameMgr.instance.localize.IsJapanese) {
-				PreSuffix = preSuffixRow._name;
+				Prefix = prefixRow._name;
 			} else {
-				PreSuffix = preSuffixRow._name_en;
+				Prefix = prefixRow._name_en;
 			}
-			mod *= preSuffixRow._value;
+			mod *= prefixRow._value;
 		}
 		if (suffixId > 0) {
 			EnemyNameDBRow suffixRow = GameMgr.instance.db.FindEnemySuffix(suffixId);
@@ -56,10 +56,10 @@ public class EnemyAvator : Avator, IPointerClickHandler{
 			mod *= suffixRow._value;
 		}
 		// A prefix alone gives Magic, a suffix alone gives Rare, and both together give Legend.
-		if (preSuffixId > 0 && suffixId > 0) {
+		if (prefixId > 0 && suffixId > 0) {
 			rarity = EnemyAvator.Rarity.Legend;
 		} else {
-			if (preSuffixId > 0) {
+			if (prefixId > 0) {
 				rarity = EnemyAvator.Rarity.Magic;
 			} else if (suffixId > 0) {
 				rarity = EnemyAvator.Rarity.Rare;
@@ -86,10 +86,10 @@ public class EnemyAvator : Avator, IPointerClickHandler{
 	public override string Name {
 		get {
 			// The parts are joined with no separator.
-			return PreSuffix + Suffix + baseName;
+			return Prefix + Suffix + baseName;
 		}
 	}
-	public string PreSuffix {
+	public string Prefix {
 		get;
 		set;
 	}

@@ -393,14 +393,14 @@ public class PlayerMgr : MonoBehaviour {
 	public int TotalScore()
 	{
 		int[] scoreList = new int[]{0,1,3,6,10,15,21,28,36,45,55,100,110,120,130,140,150,160,170,180,190,200,300,310,320,330,340,350,360,370,380,390,400};
-		int level = GameMgr.instance.killNumAtLastPlace;
+		int killNum = GameMgr.instance.killNumAtLastPlace;
 		int score = 0;		
 		
 		try{
 			// More than 32 kills score as 32.
-			score = scoreList[Mathf.Clamp(level, 0, scoreList.Length - 1)];			
+			score = scoreList[Mathf.Clamp(killNum, 0, scoreList.Length - 1)];			
 		}catch{
-			print("error:" +  level);
+			print("error:" +  killNum);
 		}
         
 		return score;

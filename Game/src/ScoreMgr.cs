@@ -47,12 +47,12 @@ public class ScoreMgr : MonoBehaviour {
 		endScore.text = GameMgr.instance.player.ScoreToString();		
 		var player = GameMgr.instance.player;
 		var equippedStatus = player.EquippedStatus();
-		var equipdownStatus = player.NoEquippedStatus();
+		var noEquippedStatus = player.NoEquippedStatus();
 
 		// These differences are the bonus from equipment alone, shown in parentheses.
-		var hp = equippedStatus.HP - equipdownStatus.HP;
-		var atk = equippedStatus.ATK - equipdownStatus.ATK;
-		var def = equippedStatus.DEF - equipdownStatus.DEF;
+		var hp = equippedStatus.HP - noEquippedStatus.HP;
+		var atk = equippedStatus.ATK - noEquippedStatus.ATK;
+		var def = equippedStatus.DEF - noEquippedStatus.DEF;
 
 		if(GameMgr.instance.localize.IsJapanese){
 			endStats.text = player.Name + " Lv " + player.stats.level.value + " 次Exp:" + player.stats.level.nextLevelExp + "\n" + "最大HP " + equippedStatus.HP + "(+" + hp + ")" + " ATK " + equippedStatus.ATK + "(+"+atk+")" + " DEF " + equippedStatus.DEF + "(+" + def + ")" + "\n" +
