@@ -37,14 +37,14 @@ public class AcquireTreasure : MonoBehaviour {
 		}
 		// The toggle stays hidden until the first delay. Passing false to SetParent keeps the
 		// prefab's local layout.
-		GameObject tgl = (GameObject)Instantiate(equipTglPrefab);
+		GameObject tgl = Instantiate(equipTglPrefab);
 		tgl.SetActive(false);
 		tgl.GetComponent<Button>().onClick.AddListener(() => TapShow());
 		tgl.transform.SetParent(transform, false);
 		tgl.GetComponent<EquipTgl>().InitDungeon(equip);
 
 		// The loot appears after poptime and the chest hides after 2 * poptime.
-		Sequence sq = DOTween.Sequence()
+		DOTween.Sequence()
 			.AppendInterval(poptime)
 			.AppendCallback(() => {
 				// This object may already be destroyed when the callback runs.

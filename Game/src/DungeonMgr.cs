@@ -100,7 +100,7 @@ public class DungeonMgr : MonoBehaviour {
 	}
 
 	private GameObject Spawn(GameObject prefab, Vector2 cell, string kind) {
-		GameObject go = (GameObject)Instantiate(prefab, new Vector3(cell.x, 0, cell.y), Quaternion.identity);
+		GameObject go = Instantiate(prefab, new Vector3(cell.x, 0, cell.y), Quaternion.identity);
 		go.transform.SetParent(depthObjects.transform);
 		go.name = kind + "_" + Mathf.RoundToInt(cell.x) + "_" + Mathf.RoundToInt(cell.y);
 		return go;
@@ -164,7 +164,7 @@ public class DungeonMgr : MonoBehaviour {
 		GameMgr.instance.inventory.AddEquip(equip);
 		GameMgr.instance.save.SaveEquip();
 
-		GameObject go = (GameObject)Instantiate(acquireTreasurePrefab, uiParent);
+		GameObject go = Instantiate(acquireTreasurePrefab, uiParent);
 		AcquireTreasure treasure = go.GetComponent<AcquireTreasure>();
 		treasure.Init(equip, isRare);
 		treasure.Open(0.5f);

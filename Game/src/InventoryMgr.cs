@@ -105,9 +105,8 @@ public class InventoryMgr : MonoBehaviour {
 	{		
 		// Weapons rank by ATK, neck items by HP and all other parts by DEF; ties fall back to
 		// higher rarity.
-		var list =  (part == EquipBodyArea.Parts.RightHand ? equips.OrderByDescending(e=>e.totalStatus.ATK) : part == EquipBodyArea.Parts.Neck ? equips.OrderByDescending(e=>e.totalStatus.HP) : equips.OrderByDescending(e=>e.totalStatus.DEF))
+		return (part == EquipBodyArea.Parts.RightHand ? equips.OrderByDescending(e=>e.totalStatus.ATK) : part == EquipBodyArea.Parts.Neck ? equips.OrderByDescending(e=>e.totalStatus.HP) : equips.OrderByDescending(e=>e.totalStatus.DEF))
 						.ThenByDescending(s=>s.affix.rarity).ToList();		
-		return list;
 	}
 
 	private List<Equip> SortNewer(EquipBodyArea.Parts part,IEnumerable<Equip> equips)

@@ -18,12 +18,11 @@ public class Level
 		this.currentExp = currentExp;
 		this.nextLevelExp = nextExp;
 		this.nextLevelTotalExp = totalLevelUpExp;
-		Status tempStatus = new Status ();
+		this.status = new Status ();
 		// Base stats scale linearly with level, e.g. level 5 gives HP 20, ATK 15, DEF 15.
-		tempStatus.BaseHP = (int)value * 4;
-		tempStatus.BaseATK = (int)value * 3;
-		tempStatus.BaseDEF = (int)value * 3;
-		this.status = tempStatus;
+		status.BaseHP = value * 4;
+		status.BaseATK = value * 3;
+		status.BaseDEF = value * 3;
 	}
 	public int value { get; private set; }
 	public int currentExp { get; private set; }

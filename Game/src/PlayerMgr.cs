@@ -408,7 +408,6 @@ public class PlayerMgr : MonoBehaviour {
 
 	public string ScoreToString()
 	{
-		string scoreDisp = GameMgr.instance.localize.Get("LAST_NUM") + " " + GameMgr.instance.killNumAtLastPlace + "\n" + GameMgr.instance.localize.Get("LAST_SCORE") + " " + TotalScore();				
-		return scoreDisp;
+		return GameMgr.instance.localize.Get("LAST_NUM") + " " + GameMgr.instance.killNumAtLastPlace + "\n" + GameMgr.instance.localize.Get("LAST_SCORE") + " " + TotalScore();				
 	}
 }
