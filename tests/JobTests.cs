@@ -1,4 +1,4 @@
-// One test per job of the issue, each driving the booted game as a player would.
+// One test per job, each driving the booted game as a player would.
 using System;
 using System.Collections.Generic;
 using System.IO;
